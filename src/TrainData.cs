@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TrainData
+{
+    public Sprite Logo;
+    public int MaxPassengers;
+}
