@@ -60,7 +60,7 @@ public class ZombieController : MonoBehaviour
             Quaternion newRot = rigidbody.rotation;
             // Looks from the new position back to the old one, so the facing is opposite to the
             // movement direction.
-            newRot *= Quaternion.LookRotation(rigidbody.position - newPos, Vector3.up);
+            newRot = Quaternion.LookRotation(rigidbody.position - newPos, Vector3.up);
             newRot = Quaternion.Slerp(rigidbody.rotation, newRot, rotationSpeed * Time.deltaTime);
             rigidbody.MoveRotation(newRot);
         }
@@ -71,10 +71,10 @@ public class ZombieController : MonoBehaviour
         if (other.CompareTag("MainCamera"))
         {
             move = false;
+            StopAllCoroutines();
             animator.SetFloat("RandDeath", Random.value);
             animator.SetTrigger("Death");
-            // Coroutines stop when the object is disabled, and OnEnable restarts them. After a
-            // hit, wandering resumes one second later.
+            // The hit stops the wandering loop, and it restarts one second later.
             Invoke(nameof(InvokeStart),1f);
         }
     }

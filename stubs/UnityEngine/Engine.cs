@@ -202,7 +202,6 @@ public struct Quaternion
 {
     private N.Quaternion _q;
     public static readonly Quaternion identity = new() { _q = N.Quaternion.Identity };
-    public static Quaternion operator *(Quaternion a, Quaternion b) => new() { _q = a._q * b._q };
     public static Vector3 operator *(Quaternion q, Vector3 v) => N.Vector3.Transform(v, q._q);
     public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => new() { _q = N.Quaternion.Slerp(a._q, b._q, Math.Clamp(t, 0, 1)) };
 
