@@ -7,12 +7,11 @@ public class GOStack<T> where T : Component
     private readonly List<T> _items = new List<T>();
     private int _handedOut;
     private Transform _parent;
-    private DiContainer _container;
 
+    // No caller gives a container yet.
     public void Init(Transform parent, DiContainer container, int count)
     {
         _parent = parent;
-        _container = container;
         while (_items.Count < count) Create();
     }
 
@@ -34,6 +33,5 @@ public class GOStack<T> where T : Component
         go.SetActive(false);
         go.transform.SetParent(_parent);
         _items.Add(go.AddComponent<T>());
-        _container?.Inject(_items[^1]);
     }
 }

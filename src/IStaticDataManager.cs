@@ -1,3 +1,7 @@
 public interface IStaticDataManager
 {
 }
+
+public class StaticDataManager : IStaticDataManager
+{
+}

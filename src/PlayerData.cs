@@ -1,3 +1,5 @@
+using UnityEngine;
+
 public class PlayerData
 {
     public TrainData[] Trains;
@@ -7,4 +9,10 @@ public class PlayerData
     {
         return Trains[CurrentTrain];
     }
+}
+
+public class TrainData
+{
+    public Sprite Logo;
+    public int MaxPassengers;
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 [Serializable]
@@ -12,4 +13,12 @@ public class WorldObject
     {
         return Offset;
     }
+}
+
+[Serializable]
+public class ObjectCollection
+{
+    public GameObject[] Stations;
+    public List<WorldObject> Objects;
+    public List<WorldObject> PrefabObjects;
 }

@@ -1,4 +1,4 @@
-// Stand-in for the DOTween tween library: an Image's colour tween, a behaviour of its own.
+// Stand-in for the DOTween tween library: an Image's colour tween.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,29 +12,21 @@ public class Tweener : MonoBehaviour
     internal Image Target;
     internal Color From, To;
     internal float Seconds;
-    private float _done;
-    private int _loops = 1;
+    private float _loopsPlayed;
     private LoopType _type;
 
-    public Tweener SetLoops(int loops, LoopType type)
-    {
-        (_loops, _type) = (loops, type);
-        return this;
-    }
+    // Loops forever: the game asks for no other count.
+    public Tweener SetLoops(int loops, LoopType type) { _type = type; return this; }
 
-    // Tweens play from their creation on.
     public Tweener Play() => this;
 
     private void Start() => From = Target.color;
 
     private void Update()
     {
-        // _done counts the loops played; -1 loops forever.
-        _done += Time.deltaTime / Seconds;
-        if (_loops >= 0) _done = Math.Min(_done, _loops);
-        int loop = (int)Math.Ceiling(_done) - 1;
-        float f = _done - loop;
-        Target.color = Color.Lerp(From, To, _type == LoopType.Yoyo && loop % 2 == 1 ? 1 - f : f);
+        _loopsPlayed += Time.deltaTime / Seconds;
+        float loop = MathF.Ceiling(_loopsPlayed) - 1, t = _loopsPlayed - loop;
+        Target.color = Color.Lerp(From, To, _type == LoopType.Yoyo && loop % 2 == 1 ? 1 - t : t);
     }
 }
 

@@ -1,7 +1,6 @@
-// Stand-in for the Zenject dependency-injection library: [Inject] fields and bound instances.
+// Stand-in for the Zenject dependency-injection library.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using static System.Reflection.BindingFlags;
 
@@ -17,12 +16,10 @@ public class DiContainer
 
     public void BindInstance<T>(T instance) => _bound[typeof(T)] = instance;
 
-    // A field whose type is not bound throws.
     public void Inject(object target)
     {
-        for (var type = target.GetType(); type != null; type = type.BaseType)
-            foreach (var f in type.GetFields(Instance | Public | NonPublic | DeclaredOnly))
-                if (f.IsDefined(typeof(InjectAttribute))) f.SetValue(target, _bound[f.FieldType]);
+        foreach (var f in target.GetType().GetFields(Instance | Public | NonPublic))
+            if (f.IsDefined(typeof(InjectAttribute), false)) f.SetValue(target, _bound[f.FieldType]);
     }
 }
 

@@ -1,4 +1,4 @@
-// Stand-in for the UnityEngine game engine: no rendering, no physics solver; a player loop.
+// Stand-in for the UnityEngine game engine: no rendering, no physics solver.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,6 +10,9 @@ namespace UnityEngine;
 
 public class Object
 {
+    private protected static readonly List<Component> All = new();
+    private protected static readonly List<(MonoBehaviour Owner, IEnumerator It, float Due)> Routines = new();
+    private protected static readonly List<Action> PhysicsStep = new();
     private static int _ids;
     private int _id = ++_ids;
     public virtual string name { get; set; }
@@ -17,21 +20,23 @@ public class Object
 
     public static GameObject Instantiate(GameObject original, Transform parent = null)
     {
-        var go = new GameObject { name = original.name + "(Clone)", tag = original.tag, activeSelf = original.activeSelf };
-        foreach (var c in original.components)
-        {
-            var clone = (Component)c.MemberwiseClone();
-            clone._id = ++_ids;
-            if (clone is MonoBehaviour m) m.awake = m.started = false;
-            go.Attach(clone);
-        }
+        var go = new GameObject { name = original.name + "(Clone)", activeSelf = original.activeSelf };
+        foreach (var c in original.components) go.Attach((Component)c.MemberwiseClone())._id = ++_ids;
         go.transform.parent = parent;
         return go;
     }
 
-    public static void Destroy(Object o) => PlayerLoop.All.RemoveAll(((GameObject)o).components.Contains);
+    public static void Destroy(Object o) => All.RemoveAll(((GameObject)o).components.Contains);
 
-    public static T[] FindObjectsOfType<T>() => PlayerLoop.All.OfType<T>().ToArray();
+    public static T[] FindObjectsOfType<T>() => All.OfType<T>().ToArray();
+
+    private protected static void Call(object target, string method, params object[] args) =>
+        target.GetType().GetMethod(method, Instance | Public | NonPublic)?.Invoke(target, args);
+
+    private protected static void Step(MonoBehaviour owner, IEnumerator it)
+    {
+        if (it.MoveNext()) Routines.Add((owner, it, Time.time + ((WaitForSeconds)it.Current).seconds));
+    }
 }
 
 public class GameObject : Object
@@ -44,25 +49,15 @@ public class GameObject : Object
 
     internal GameObject() { }
 
-    public GameObject(string name)
-    {
-        this.name = name;
-        Attach(new Transform());
-    }
+    public GameObject(string name) { this.name = name; Attach(new Transform()); }
 
     public T AddComponent<T>() where T : Component => (T)Attach(Activator.CreateInstance<T>());
 
-    internal Component Attach(Component c)
-    {
-        c.gameObject = this;
-        components.Add(c);
-        PlayerLoop.All.Add(c);
-        return c;
-    }
+    internal Component Attach(Component c) { c.gameObject = this; components.Add(c); All.Add(c); return c; }
 
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-    public void SendMessage(string method, object value) => components.ForEach(c => PlayerLoop.Call(c, method, value));
+    public void SendMessage(string method, object value) => components.ForEach(c => Call(c, method, value));
 
     public void SetActive(bool value)
     {
@@ -71,7 +66,7 @@ public class GameObject : Object
         foreach (var m in components.OfType<MonoBehaviour>())
         {
             if (!value) m.StopAllCoroutines();
-            else if (m.awake && activeInHierarchy) PlayerLoop.Call(m, "OnEnable");
+            else if (m.stage > 0 && activeInHierarchy) Call(m, "OnEnable");
         }
     }
 }
@@ -85,12 +80,11 @@ public class Component : Object
     public bool CompareTag(string tag) => gameObject.tag == tag;
 }
 
-// Leaves out parents' rotation and scale.
 public class Transform : Component
 {
     public Vector3 localPosition;
     public Quaternion rotation = Quaternion.identity;
-    public Transform parent { get; internal set; }
+    internal Transform parent;
 
     public Vector3 position
     {
@@ -98,87 +92,57 @@ public class Transform : Component
         set => localPosition = parent == null ? value : value - parent.position;
     }
 
-    public void SetParent(Transform p)
-    {
-        var world = position;
-        parent = p;
-        position = world;
-    }
+    public void SetParent(Transform p) { var world = position; parent = p; position = world; }
 }
 
 public class MonoBehaviour : Component
 {
-    internal bool awake, started;
+    internal int stage; // 1 once awake, 2 once started
 
-    public void StartCoroutine(IEnumerator routine) => PlayerLoop.Step(new(this, routine));
-    public void StopAllCoroutines() => PlayerLoop.Routines.RemoveAll(r => r.Owner == this);
-    public void Invoke(string method, float seconds) => PlayerLoop.Step(new(null, After(seconds, method)));
+    public void StartCoroutine(IEnumerator routine) => Step(this, routine);
+    public void StopAllCoroutines() => Routines.RemoveAll(r => r.Owner == this);
+    public void Invoke(string method, float seconds) => Step(null, After(seconds, method));
 
     private IEnumerator After(float seconds, string method)
     {
         yield return new WaitForSeconds(seconds);
-        PlayerLoop.Call(this, method);
+        Call(this, method);
     }
 }
 
-public static class PlayerLoop
+public sealed class PlayerLoop : Object
 {
-    internal record Routine(MonoBehaviour Owner, IEnumerator It) { public float Due; }
-    internal static readonly List<Component> All = new();
-    internal static readonly List<Routine> Routines = new();
-
-    public static void Clear()
-    {
-        All.Clear();
-        Routines.Clear();
-        Time.time = 0;
-    }
+    public static void Clear() { All.Clear(); Routines.Clear(); Time.time = 0; }
 
     public static void Frame(float dt)
     {
         Time.deltaTime = dt;
         Time.time += dt;
-        foreach (var m in Live().Where(m => !m.awake))
+        foreach (var m in Live().Where(m => m.stage == 0))
         {
-            m.awake = true;
+            m.stage = 1;
             Call(m, "Awake");
             if (m.gameObject.activeInHierarchy) Call(m, "OnEnable");
         }
-        foreach (var m in Live().Where(m => m.awake && !m.started))
+        foreach (var m in Live().Where(m => m.stage == 1))
         {
-            m.started = true;
+            m.stage = 2;
             Call(m, "Start");
         }
-        foreach (var m in Live().Where(m => m.started)) Call(m, "FixedUpdate");
-        foreach (var body in All.OfType<Rigidbody>()) body.Step();
-        foreach (var m in Live().Where(m => m.started)) Call(m, "Update");
+        foreach (var m in Live().Where(m => m.stage == 2)) Call(m, "FixedUpdate");
+        PhysicsStep.ForEach(move => move());
+        PhysicsStep.Clear();
+        foreach (var m in Live().Where(m => m.stage == 2)) Call(m, "Update");
         foreach (var r in Routines.Where(r => r.Due <= Time.time + 1e-4f).ToArray())
-            if (Routines.Contains(r)) Step(r);
+            if (Routines.Remove(r)) Step(r.Owner, r.It);
     }
 
     private static IEnumerable<MonoBehaviour> Live() => All.OfType<MonoBehaviour>().ToArray().Where(m => m.gameObject.activeInHierarchy);
-
-    internal static void Step(Routine r)
-    {
-        Routines.Remove(r);
-        if (!r.It.MoveNext()) return;
-        r.Due = Time.time + ((r.It.Current as WaitForSeconds)?.seconds ?? 0);
-        Routines.Add(r);
-    }
-
-    internal static void Call(object target, string method, params object[] args) =>
-        target.GetType().GetMethod(method, Instance | Public | NonPublic)?.Invoke(target, args);
 }
 
-public static class Time
-{
-    public static float time, deltaTime;
-}
+public static class Time { public static float time, deltaTime; }
 
-public class WaitForSeconds(float seconds)
-{
-    internal readonly float seconds = seconds;
-}
+public class WaitForSeconds(float seconds) { internal readonly float seconds = seconds; }
 
 public struct Vector3
 {
@@ -189,11 +153,9 @@ public struct Vector3
     public static Vector3 operator -(Vector3 a, Vector3 b) => (N.Vector3)a - (N.Vector3)b;
     public static Vector3 operator *(Vector3 a, float d) => (N.Vector3)a * d;
     public static float Distance(Vector3 a, Vector3 b) => ((N.Vector3)(a - b)).Length();
-    public void Normalize()
-    {
-        var n = (N.Vector3)this;
-        this = n.Length() > 1e-5f ? N.Vector3.Normalize(n) : default;
-    }
+
+    public void Normalize() { var n = (N.Vector3)this; this = n.Length() > 1e-5f ? N.Vector3.Normalize(n) : default; }
+
     public static implicit operator N.Vector3(Vector3 v) => new(v.x, v.y, v.z);
     public static implicit operator Vector3(N.Vector3 v) => new(v.X, v.Y, v.Z);
 }
@@ -203,7 +165,7 @@ public struct Quaternion
     private N.Quaternion _q;
     public static readonly Quaternion identity = new() { _q = N.Quaternion.Identity };
     public static Vector3 operator *(Quaternion q, Vector3 v) => N.Vector3.Transform(v, q._q);
-    public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => new() { _q = N.Quaternion.Slerp(a._q, b._q, Math.Clamp(t, 0, 1)) };
+    public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => new() { _q = N.Quaternion.Slerp(a._q, b._q, t) };
 
     // Turns +z to forward; CreateWorld turns -z to its forward.
     public static Quaternion LookRotation(Vector3 forward, Vector3 up) =>
@@ -218,10 +180,7 @@ public struct Color
     public static Color Lerp(Color p, Color q, float t) => new(p.r + (q.r - p.r) * t, p.g + (q.g - p.g) * t, p.b + (q.b - p.b) * t, p.a + (q.a - p.a) * t);
 }
 
-public static class Mathf
-{
-    public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-}
+public static class Mathf { public static int CeilToInt(float f) => (int)Math.Ceiling(f); }
 
 public static class Random
 {
@@ -235,8 +194,8 @@ public static class Random
     {
         get
         {
-            float y = Range(-1f, 1f), angle = Range(0f, 2 * MathF.PI), r = MathF.Sqrt(1 - y * y);
-            return new(r * MathF.Cos(angle), y, r * MathF.Sin(angle));
+            var v = new N.Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
+            return v.LengthSquared() is > 1e-6f and <= 1 ? N.Vector3.Normalize(v) : onUnitSphere;
         }
     }
 }
@@ -247,25 +206,15 @@ public class Animator : Component
     public void SetBool(string name, bool value) => _parameters[name] = value;
     public bool GetBool(string name) => _parameters.GetValueOrDefault(name) is true;
     public void SetFloat(string name, float value) => _parameters[name] = value;
-    public float GetFloat(string name) => (float)_parameters[name];
     public void SetTrigger(string name) => _parameters[name] = true;
 }
 
-// Moves take effect at the physics step after FixedUpdate.
 public class Rigidbody : Component
 {
-    private Vector3? _position;
-    private Quaternion? _rotation;
     public Vector3 position => transform.position;
     public Quaternion rotation => transform.rotation;
-    public void MovePosition(Vector3 p) => _position = p;
-    public void MoveRotation(Quaternion q) => _rotation = q;
-
-    internal void Step()
-    {
-        (transform.position, transform.rotation) = (_position ?? position, _rotation ?? rotation);
-        (_position, _rotation) = (null, null);
-    }
+    public void MovePosition(Vector3 p) => PhysicsStep.Add(() => transform.position = p); // at the physics step
+    public void MoveRotation(Quaternion q) => PhysicsStep.Add(() => transform.rotation = q);
 }
 
 public class Collider : Component { }

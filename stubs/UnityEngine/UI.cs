@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI: an Image's colour and sprite, nothing drawn.
+// Stand-in for UnityEngine.UI: nothing is drawn.
 namespace UnityEngine.UI;
 
 public class Image : Component

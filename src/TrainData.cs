@@ -1,7 +1,0 @@
-using UnityEngine;
-
-public class TrainData
-{
-    public Sprite Logo;
-    public int MaxPassengers;
-}
