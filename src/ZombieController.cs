@@ -58,9 +58,8 @@ public class ZombieController : MonoBehaviour
             rigidbody.MovePosition(newPos);
             
             Quaternion newRot = rigidbody.rotation;
-            // Looks from the new position back to the old one, so the facing is opposite to the
-            // movement direction.
-            newRot = Quaternion.LookRotation(rigidbody.position - newPos, Vector3.up);
+            // Looks from the old position to the new one, so it faces the way it walks.
+            newRot = Quaternion.LookRotation(newPos - rigidbody.position, Vector3.up);
             newRot = Quaternion.Slerp(rigidbody.rotation, newRot, rotationSpeed * Time.deltaTime);
             rigidbody.MoveRotation(newRot);
         }

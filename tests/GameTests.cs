@@ -54,7 +54,7 @@ public class GameTests
         var walker = zombie.transform;
         Vector3 Step() { var from = walker.localPosition; Frame(); return walker.localPosition - from; }
         Play(1.9f);
-        Assert.True(Vector3.Distance(walker.rotation * new Vector3(0, 0, -0.02f), Step()) < 1e-3f);
+        Assert.True(Vector3.Distance(walker.rotation * new Vector3(0, 0, 0.02f), Step()) < 1e-3f);
         zombie.gameObject.SendMessage("OnTriggerEnter", All<Collider>()[0]);
         for (int i = 0; i < 98; i++) Assert.Equal(default, Step());
     }
