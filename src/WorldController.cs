@@ -137,8 +137,7 @@ public class WorldController : MonoBehaviour
         float dist = GetDistanceToNextStation();
         // The window is asymmetric, -20..8 or -30..40 with bigRange, so it stays true for a while
         // after the train passes the point.
-        bool res = dist < (bigRange ? 40 : 8) && dist > (bigRange ? -30 : -20);
-        return res;
+        return dist < (bigRange ? 40 : 8) && dist > (bigRange ? -30 : -20);
     }
 
     private IEnumerator GenerateLandTiles()

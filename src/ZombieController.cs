@@ -57,9 +57,8 @@ public class ZombieController : MonoBehaviour
             Vector3 newPos = rigidbody.position + DirectionMove * speedMove * Time.deltaTime;
             rigidbody.MovePosition(newPos);
             
-            Quaternion newRot = rigidbody.rotation;
             // Looks from the old position to the new one, so it faces the way it walks.
-            newRot = Quaternion.LookRotation(newPos - rigidbody.position, Vector3.up);
+            Quaternion newRot = Quaternion.LookRotation(newPos - rigidbody.position, Vector3.up);
             newRot = Quaternion.Slerp(rigidbody.rotation, newRot, rotationSpeed * Time.deltaTime);
             rigidbody.MoveRotation(newRot);
         }
