@@ -29,7 +29,7 @@ public class WorldController : MonoBehaviour
 
     private int _landGeneratedUntil;
     private int _objectsGeneratedUntil;
-    private int _nextTrainPosition;
+    private int _nextStationPosition;
 
     private bool _isFirstTime = true;
 
@@ -82,7 +82,7 @@ public class WorldController : MonoBehaviour
 
         // Starting at -2 means the first station is placed on the very first pass whenever one is
         // available.
-        _nextTrainPosition = -2;
+        _nextStationPosition = -2;
 
         // Stopping first keeps repeated Init calls from stacking duplicate generators.
         StopAllCoroutines();
@@ -174,16 +174,16 @@ public class WorldController : MonoBehaviour
             int i;
             for (i = _objectsGeneratedUntil; i < needGenerate; i++)
             {
-                // A station goes three slots ahead once that z passes _nextTrainPosition. Only
+                // A station goes three slots ahead once that z passes _nextStationPosition. Only
                 // inactive stations count, so a station sits out until it is deactivated.
-                if (availableStations.Count > 0 && (i + 3) * MaxDistanceBetweenObjects > _nextTrainPosition)
+                if (availableStations.Count > 0 && (i + 3) * MaxDistanceBetweenObjects > _nextStationPosition)
                 {
                     var st = availableStations[Random.Range(0, availableStations.Count)];
                     availableStations.Remove(st);
                     st.Init(new Vector3(0, 0, (i + 3) * MaxDistanceBetweenObjects), _constData, _maxPassengers, true);
                     // Each station pushes the next one 200 to 399 units further, since the int
                     // overload of Random.Range excludes the maximum.
-                    _nextTrainPosition += Random.Range(MinStationDistance, MaxStationDistance);
+                    _nextStationPosition += Random.Range(MinStationDistance, MaxStationDistance);
                     // With the loop's own step this skips seven slots, 70 units at the default
                     // spacing, so no roadside object lands on the platform.
                     i += 6; 
